@@ -57,6 +57,7 @@ namespace UnityEngine
                 N.Vector3 toStart = (ray.origin - s.transform.position).n;
                 float b = N.Vector3.Dot(toStart, ray.direction.n);
                 float c = toStart.LengthSquared() - s.radius * s.radius;
+                // NaN when the ray misses, so no comparison holds
                 float t = -b - MathF.Sqrt(b * b - c);
                 if (c > 0 && t > 0 && t < nearest)
                 {
