@@ -46,9 +46,10 @@ namespace UnityEngine
             {
                 body.transform.position += body.velocity * deltaTime;
             }
+            List<SphereCollider> moving = bodies.Select(b => b.GetComponent<SphereCollider>()).Where(s => s != null).ToList();
             foreach (SphereCollider trigger in all.OfType<SphereCollider>().Where(s => s.isTrigger && s.gameObject.activeSelf))
             {
-                foreach (SphereCollider other in bodies.Select(b => b.GetComponent<SphereCollider>()).Where(s => s != null))
+                foreach (SphereCollider other in moving)
                 {
                     float apart = System.Numerics.Vector3.Distance(trigger.transform.position.n, other.transform.position.n);
                     if (apart >= trigger.radius + other.radius)
