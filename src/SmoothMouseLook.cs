@@ -53,12 +53,13 @@ public class SmoothMouseLook : MonoBehaviour
 			rotArrayX.Add(rotationX);
 
 			// Dropping the oldest sample once the count reaches frameCounter keeps at most
-			// frameCounter - 1 samples; with 20, the view averages the last 19 frames.
-			if (rotArrayY.Count >= frameCounter)
+			// frameCounter - 1 samples; with 20, the view averages the last 19 frames. The newest
+			// sample always stays, so 1 or less turns smoothing off.
+			if (rotArrayY.Count > 1 && rotArrayY.Count >= frameCounter)
 			{
 				rotArrayY.RemoveAt(0);
 			}
-			if (rotArrayX.Count >= frameCounter)
+			if (rotArrayX.Count > 1 && rotArrayX.Count >= frameCounter)
 			{
 				rotArrayX.RemoveAt(0);
 			}
@@ -96,7 +97,7 @@ public class SmoothMouseLook : MonoBehaviour
 
 			rotArrayX.Add(rotationX);
 
-			if (rotArrayX.Count >= frameCounter)
+			if (rotArrayX.Count > 1 && rotArrayX.Count >= frameCounter)
 			{
 				rotArrayX.RemoveAt(0);
 			}
@@ -119,7 +120,7 @@ public class SmoothMouseLook : MonoBehaviour
 
 			rotArrayY.Add(rotationY);
 
-			if (rotArrayY.Count >= frameCounter)
+			if (rotArrayY.Count > 1 && rotArrayY.Count >= frameCounter)
 			{
 				rotArrayY.RemoveAt(0);
 			}

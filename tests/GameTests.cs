@@ -113,7 +113,10 @@ public class GameTests
     [InlineData(SmoothMouseLook.RotationAxes.MouseY, 345, 0)]
     public void MouseTurnsTheCamera(SmoothMouseLook.RotationAxes axes, float pitch, float yaw)
     {
-        Find("Main Camera").GetComponent<SmoothMouseLook>().axes = axes;
+        SmoothMouseLook look = Find("Main Camera").GetComponent<SmoothMouseLook>();
+        look.axes = axes;
+        // Smoothing off: each branch keeps the newest sample
+        look.frameCounter = 1;
         game.Run("mouse 1 1");
         Assert.Equal(pitch, Angles("Main Camera").x, 3);
         Assert.Equal(yaw, Angles("Main Camera").y, 3);
