@@ -87,8 +87,8 @@ public class RoomMoving : MonoBehaviour
         roomOne.currentRoom = 1;
         roomOne.roomModel = roomAModel;
         // Slots sit on a square 10.1 units apart, each turned a further 90 degrees.
-        roomOne.roomPosition = new Vector3(0, 0, 0);
-        roomOne.roomRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+        roomOne.roomPosition = positionOne;
+        roomOne.roomRotation = Quaternion.Euler(rotationOne);
         // Each slot targets the slot diagonally opposite: one with three, two with four.
         roomOne.targetRoom = roomThree;
         roomOne.modelDict = modelDict;
@@ -97,22 +97,22 @@ public class RoomMoving : MonoBehaviour
         // three, its starting room, and backward from slot three gives 8 % 7 = 1, slot one's room.
         roomTwo.currentRoom = 7;
         roomTwo.roomModel = roomGModel;
-        roomTwo.roomPosition = new Vector3(0, 0, 10.1f);
-        roomTwo.roomRotation = Quaternion.Euler(new Vector3(0, 90, 0));
+        roomTwo.roomPosition = positionTwo;
+        roomTwo.roomRotation = Quaternion.Euler(rotationTwo);
         roomTwo.targetRoom = roomFour;
         roomTwo.modelDict = modelDict;
 
         roomThree.currentRoom = 3;
         roomThree.roomModel = roomCModel;
-        roomThree.roomPosition = new Vector3(10.1f, 0, 10.1f);
-        roomThree.roomRotation = Quaternion.Euler(new Vector3(0, 180, 0));
+        roomThree.roomPosition = positionThree;
+        roomThree.roomRotation = Quaternion.Euler(rotationThree);
         roomThree.targetRoom = roomOne;
         roomThree.modelDict = modelDict;
 
         roomFour.currentRoom = 2;
         roomFour.roomModel = roomBModel;
-        roomFour.roomPosition = new Vector3(10.1f, 0, 0);
-        roomFour.roomRotation = Quaternion.Euler(new Vector3(0, 270, 0));
+        roomFour.roomPosition = positionFour;
+        roomFour.roomRotation = Quaternion.Euler(rotationFour);
         roomFour.targetRoom = roomTwo;
         roomFour.modelDict = modelDict;
 
